@@ -1,6 +1,5 @@
 using System;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -55,7 +54,7 @@ namespace RevengeoftheBall
             Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
 
             // If the game is trasnitioning on or off, fade it out to black.
-            byte fade = TransitionAlpha;
+            int fade = TransitionAlpha;
             // With blending off, the texture's own alpha is ignored and the image is drawn opaque.
             // The fade therefore comes from darkening the colour, not from transparency.
             spriteBatch.Begin(SpriteBlendMode.None);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
@@ -122,7 +121,7 @@ namespace RevengeoftheBall
             
             // Order matters. The background is added first so it sits behind the menu. The upsell
             // screen is added last so it is on top in trial mode.
-            if (timecount > 10)
+            if (timecount > 10 && !IsExiting)
             {
                 ScreenManager.AddScreen(new BackgroundScreen(), null);
                 ScreenManager.AddScreen(new MainMenuScreen(), null);
@@ -215,9 +214,8 @@ namespace RevengeoftheBall
             spriteBatch.Draw(splashTexture, fullscreen, Color.White);
             spriteBatch.DrawString(font, slogan, sloganPosition, Color.White);
             spriteBatch.DrawString(font, loading, loadingPosition, Color.White);
-            // Casting 256 straight to byte would wrap to 0 and hide the logo, so the value is
-            // clamped to 0-255 first.
-            spriteBatch.Draw(dorsanexLogoTexture, logoPosition, new Color(255,255,255, (byte)MathHelper.Clamp(alphaValue, 0, 255)));
+            // The alpha may reach 256, so it is clamped to 0-255.
+            spriteBatch.Draw(dorsanexLogoTexture, logoPosition, Color.White * (MathHelper.Clamp(alphaValue, 0, 255) / 255f));
 
             spriteBatch.End();
         }

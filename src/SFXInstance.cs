@@ -46,7 +46,8 @@ namespace RevengeoftheBall
                 if (instance[i] == null)
                 {
                     // Lazily creates the instance from the first Play on an empty slot.
-                    instance[i] = SFX.Play();
+                    instance[i] = SFX.CreateInstance();
+                    instance[i].Play();
                     return true;
                 }
                 else if (instance[i].State == SoundState.Stopped)
