@@ -214,7 +214,8 @@ namespace RevengeoftheBall
             spriteBatch.Draw(splashTexture, fullscreen, Color.White);
             spriteBatch.DrawString(font, slogan, sloganPosition, Color.White);
             spriteBatch.DrawString(font, loading, loadingPosition, Color.White);
-            // The alpha may reach 256, so it is clamped to 0-255.
+            // The alpha may reach 256, so it is clamped to 0-255. Sprites blend with premultiplied
+            // alpha, so the whole tint is scaled by it.
             spriteBatch.Draw(dorsanexLogoTexture, logoPosition, Color.White * (MathHelper.Clamp(alphaValue, 0, 255) / 255f));
 
             spriteBatch.End();

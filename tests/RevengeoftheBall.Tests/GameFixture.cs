@@ -20,6 +20,7 @@ namespace RevengeoftheBall.Tests
     {
         internal readonly RevengeoftheBallGame Game;
         internal readonly ScreenManager Manager;
+        internal readonly List<Type> StartScreens;
         TimeSpan total;
 
         public GameFixture()
@@ -27,6 +28,7 @@ namespace RevengeoftheBall.Tests
             Game = new RevengeoftheBallGame();
             Game.RunOneFrame();
             Manager = Game.Components.OfType<ScreenManager>().Single();
+            StartScreens = ScreenTypes();
         }
 
         /// <summary>

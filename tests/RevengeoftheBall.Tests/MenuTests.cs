@@ -28,8 +28,12 @@ namespace RevengeoftheBall.Tests
         }
 
         [Fact]
-        public void SplashHandsOverOnceToTitleMenuAndUpsellAfterTenSeconds()
+        public void TheGameOpensOnTheSplashWhichHandsOverOnceToTitleMenuAndUpsellAfterTenSeconds()
         {
+            Assert.Equal(new List<Type> { typeof(QUARIZASplashScreen) }, game.StartScreens);
+            Assert.Equal(1280, game.Game.GraphicsDevice.PresentationParameters.BackBufferWidth);
+            Assert.Equal(720, game.Game.GraphicsDevice.PresentationParameters.BackBufferHeight);
+
             game.Manager.AddScreen(new QUARIZASplashScreen(), null);
             game.Step(9);
             game.Step(1, 9.5);
