@@ -48,8 +48,8 @@ namespace RevengeoftheBall
 
         public override void Draw(GameTime gameTime)
         {
-            // Drawn alone and fully on: the screens before it have gone. It is drawn once so
-            // before the slow load starts, so the player sees the message.
+            // Drawn alone and fully on: the screens before it have gone. Waiting for this draw
+            // lets the player see the message before a slow load starts.
             if (ScreenState == ScreenState.Active && ScreenManager.GetScreens().Length == 1)
                 otherScreensAreGone = true;
 
