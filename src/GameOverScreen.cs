@@ -105,7 +105,7 @@ namespace RevengeoftheBall
                 else
                     titlePosition.X += transitionOffset * 512;
 
-                spriteBatch.Begin();
+                spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
 
                 // The whole text block slides up by up to 100 pixels while transitioning.
                 adaptivePosition.Y -= transitionOffset * 100;

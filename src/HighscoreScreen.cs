@@ -211,7 +211,7 @@ namespace RevengeoftheBall
             else
                 position.X += transitionOffset * 512;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             spriteBatch.Draw(panelTexture, scores_area, Color.White);
             // Scores are fetched and filtered on every Draw. This also refreshes num_scores, which
             // HandleInput uses to limit scrolling.

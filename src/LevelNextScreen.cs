@@ -82,7 +82,7 @@ namespace RevengeoftheBall
             else
                 tempposition.X += transitionOffset * 512;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
 
 
             // A zero origin places text by its top-left corner, so each line is centred by

@@ -62,7 +62,7 @@ namespace RevengeoftheBall
                 Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
                 Vector2 textPosition = (new Vector2(viewport.Width, viewport.Height) - font.MeasureString(message)) / 2;
 
-                spriteBatch.Begin();
+                spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
                 spriteBatch.DrawString(font, message, textPosition, new Color(255, 255, 255, TransitionAlpha));
                 spriteBatch.End();
             }

@@ -123,7 +123,7 @@ namespace RevengeoftheBall
             else
                 tempposition.X += transitionOffset * 512;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             
             for (int i = 0; i < menuEntries.Count; i++)
             {
@@ -172,7 +172,7 @@ namespace RevengeoftheBall
             else
                 tempposition.X += transitionOffset * 512;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
 
             for (int i = 0; i < menuEntries.Count; i++)
             {

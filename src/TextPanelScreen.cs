@@ -51,7 +51,7 @@ namespace RevengeoftheBall
             Color shadowColor = new Color(0, 0, 0, TransitionAlpha);
             float transitionOffset = TransitionPosition * TransitionPosition;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             spriteBatch.Draw(panelTexture, panelArea, new Color(255, 255, 255, TransitionAlpha));
 
             // The title, then each line, centred, with a black shadow 2 px up and left.
