@@ -42,12 +42,13 @@ namespace RevengeoftheBall
         public int score_penalty;
 
         /// <summary>
-        /// Only the base setup runs here, so enemy stats, frame size and the sound instances keep
-        /// their defaults, and the sound argument is not stored.
+        /// Only the base setup and the bounce sound run here, so enemy stats, frame size and the
+        /// other sound instances keep their defaults.
         /// </summary>
         public Enemy_Object(Texture2D loadedTexture, Rectangle viewportRect, SoundEffect sound_bounce, Rectangle boundaryRect)
             : base(loadedTexture, viewportRect, boundaryRect)
         {
+            sfxinstance_bounce = new SFXInstance(sound_bounce, 20);
         }
 
         //This is used to intialize variables rather than use the constructors.
@@ -432,8 +433,8 @@ namespace RevengeoftheBall
         //This method is used to reset the object state 
         public void reset()
         {
-            // A new Random seeded from the clock is made on each call, so calls made very close
-            // together get the same sequence and the same velocities.
+            // Each call makes a new Random. On .NET its seed is drawn at random rather than from
+            // the clock, so enemies reset in the same frame still get different velocities.
             Random rndvelocity = new Random();
             shots_fired = 0;
             times_hit = 0;

@@ -124,6 +124,7 @@ namespace RevengeoftheBall
                 adaptivePosition.Y += font.LineSpacing * 2;
 
                 // now we draw the label of Score.
+                titleOrigin = font.MeasureString("Score: " + current_game.get_current_score()) / 2;
                 spriteBatch.DrawString(font, "Score: " + current_game.get_current_score(), 
                     adaptivePosition, titleColor, 0,
                                     titleOrigin, titleScale, SpriteEffects.None, 0);

@@ -810,6 +810,7 @@ namespace RevengeoftheBall
         public override void UnloadContent()
         {
             Content.Unload();
+            spriteBatch.Dispose();
         }
         
 
@@ -957,12 +958,13 @@ namespace RevengeoftheBall
                     // level-change block below does not run.
                     new_level = current_game.current_level + 1;
                     // In trial mode, finishing the last of the 5 trial levels ends the game
-                    // instead of wrapping. Health is forced to 0, so GameOver also fires on the
-                    // following frames.
+                    // instead of wrapping. The level stays as it is, so the level-change block
+                    // below does not run, and health is forced to 0, so GameOver also fires on
+                    // the following frames.
                     if (Guide.IsTrialMode && new_level > num_levels - 1)
                     {
                         current_game.set_current_health(0);
-                        new_level = 0;
+                        new_level = current_game.current_level;
                         GameOver();
                     }
                     else if(new_level > num_levels - 1 || levels[new_level] == null)
@@ -1737,7 +1739,7 @@ namespace RevengeoftheBall
             {
                 // Centres the text horizontally on the health bar line, with the same 2-pixel
                 // black shadow.
-                spriteBatch.DrawString(font, "TRIAL MODE!", new Vector2((viewportRect.Width / 2) - (font.MeasureString("TRIAL MODE!").X / 2 - 2), healthbar.position.Y - 2), Color.Black);
+                spriteBatch.DrawString(font, "TRIAL MODE!", new Vector2((viewportRect.Width / 2) - (font.MeasureString("TRIAL MODE!").X / 2) - 2, healthbar.position.Y - 2), Color.Black);
                 spriteBatch.DrawString(font, "TRIAL MODE! ", new Vector2((viewportRect.Width / 2) - (font.MeasureString("TRIAL MODE!").X / 2), healthbar.position.Y), Color.Yellow);
             }
             

@@ -86,7 +86,7 @@ namespace RevengeoftheBall
 
 
             // A zero origin places text by its top-left corner, so each line is centred by
-            // subtracting half its measured width.
+            // subtracting half its width at titleScale.
             Vector2 titleOrigin = new Vector2(0,0);
 
             Color titleColor = new Color(192, 192, 192, TransitionAlpha);
@@ -98,7 +98,7 @@ namespace RevengeoftheBall
             // Only this vertical slide of up to 100 px carries the transition, because X is reset
             // from the measured text width below.
             tempposition.Y -= transitionOffset * 100;
-            tempposition.X = position.X - (font.MeasureString(menuTitle).X / 2);
+            tempposition.X = position.X - (font.MeasureString(menuTitle).X * titleScale / 2);
 
             tempposition.Y += font.LineSpacing;
 
@@ -113,7 +113,7 @@ namespace RevengeoftheBall
                                    titleOrigin, titleScale, SpriteEffects.None, 0);
 
 
-            tempposition.X = position.X - (font.MeasureString(level_text).X / 2);
+            tempposition.X = position.X - (font.MeasureString(level_text).X * titleScale / 2);
             // Each line steps down one line spacing plus 5 px.
             tempposition.Y += (font.LineSpacing+5);
 
@@ -125,7 +125,7 @@ namespace RevengeoftheBall
             spriteBatch.DrawString(font, level_text, tempposition, titleColor, 0,
                                    titleOrigin, titleScale, SpriteEffects.None, 0);
 
-            tempposition.X = position.X - (font.MeasureString(stats_text).X / 2);
+            tempposition.X = position.X - (font.MeasureString(stats_text).X * titleScale / 2);
             tempposition.Y += (font.LineSpacing+5);
 
 
@@ -136,7 +136,7 @@ namespace RevengeoftheBall
             spriteBatch.DrawString(font, stats_text, tempposition, titleColor, 0,
                                    titleOrigin, titleScale, SpriteEffects.None, 0);
 
-            tempposition.X = position.X - (font.MeasureString(bonus_text).X / 2);
+            tempposition.X = position.X - (font.MeasureString(bonus_text).X * titleScale / 2);
             tempposition.Y += (font.LineSpacing+5);
 
 
@@ -147,7 +147,7 @@ namespace RevengeoftheBall
             spriteBatch.DrawString(font, bonus_text, tempposition, titleColor, 0,
                                    titleOrigin, titleScale, SpriteEffects.None, 0);
 
-            tempposition.X = position.X - (font.MeasureString(recharge_text).X / 2);
+            tempposition.X = position.X - (font.MeasureString(recharge_text).X * titleScale / 2);
             tempposition.Y += (font.LineSpacing+5);
 
 
@@ -158,7 +158,7 @@ namespace RevengeoftheBall
             spriteBatch.DrawString(font, recharge_text, tempposition, titleColor, 0,
                                    titleOrigin, titleScale, SpriteEffects.None, 0);
 
-            tempposition.X = position.X - (font.MeasureString(continue_text).X / 2);
+            tempposition.X = position.X - (font.MeasureString(continue_text).X * titleScale / 2);
             tempposition.Y += (font.LineSpacing+5);
 
 

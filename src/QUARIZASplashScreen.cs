@@ -60,6 +60,7 @@ namespace RevengeoftheBall
             splashSound = content.Load<SoundEffect>("Sounds\\DORSANEX_sound");
 
             //slogans
+            slogans.Clear();
             slogans.Add("Old School, New Technology");
             slogans.Add("Creating Videogames since 1923");
             slogans.Add("High scores equal happiness");
@@ -101,7 +102,7 @@ namespace RevengeoftheBall
             slogans.Add("...");
 
             // Picked once per load, so the same slogan stays on screen for the whole splash.
-            sloganIndex = RandomNumber(0, slogans.Count - 1);
+            sloganIndex = RandomNumber(0, slogans.Count);
         }
 
         public override void UnloadContent()

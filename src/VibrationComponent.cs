@@ -22,8 +22,8 @@ namespace RevengeoftheBall
         private float large;
         private float small;
         /// <summary>
-        /// Only one pad vibrates at a time: each AddForce call retargets this to the most recent
-        /// caller's player.
+        /// Only one pad vibrates at a time: each AddForce call stops the previous pad and retargets
+        /// this to the most recent caller's player.
         /// </summary>
         private PlayerIndex currentPlayerIndex;
         /// <summary>
@@ -42,6 +42,8 @@ namespace RevengeoftheBall
         /// <param name="small">Small motor force.</param>
         public void AddForce(float large, float small, PlayerIndex currentplayer)
         {
+            if (currentplayer != currentPlayerIndex)
+                GamePad.SetVibration(currentPlayerIndex, 0, 0);
             currentPlayerIndex = currentplayer;
             // Forces add up rather than replace, and the sum is not capped here.
             this.large += large;
@@ -56,6 +58,8 @@ namespace RevengeoftheBall
         /// other systems returning a Vector2 as a force (such as impulse).</param>
         public void AddForce(Vector2 vibrationForce, PlayerIndex currentplayer)
         {
+            if (currentplayer != currentPlayerIndex)
+                GamePad.SetVibration(currentPlayerIndex, 0, 0);
             currentPlayerIndex = currentplayer;
             large += vibrationForce.X;
             small += vibrationForce.Y;

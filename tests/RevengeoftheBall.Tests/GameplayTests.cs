@@ -166,8 +166,9 @@ namespace RevengeoftheBall.Tests
 
             game.Step();
 
-            Assert.Contains(typeof(GameOverScreen), game.ScreenTypes());
+            Assert.IsType<GameOverScreen>(game.Manager.GetScreens()[^1]);
             Assert.Equal(GAMESTATE.GAMEOVER, info.get_game_state());
+            Assert.Equal(0, info.get_current_health());
         }
 
         [Fact]

@@ -66,6 +66,19 @@ namespace RevengeoftheBall.Tests
         }
 
         [Fact]
+        public void AnEnemyFromTheShortConstructorBouncesOffTheWallWithItsSound()
+        {
+            Enemy_Object enemy = new Enemy_Object(game.Game.Content.Load<Texture2D>("Sprites\\enemy_01"), new Rectangle(0, 0, 1280, 720),
+                game.Game.Content.Load<SoundEffect>("Sounds\\sound_bounce"), new Rectangle(220, 180, 925, 510));
+            enemy.position = new Vector2(1200, 300);
+            enemy.velocity = new Vector2(5, 0);
+
+            enemy.move(Vector2.Zero, 16);
+
+            Assert.Equal(new Vector2(1145 - 32 - 5, 300), enemy.position);
+        }
+
+        [Fact]
         public void HighScoresScrollTenRowsWithTheRightStickAndSwitchingTablesResetsIt()
         {
             Guide.ShowSignIn(1, false);
