@@ -854,21 +854,21 @@ namespace RevengeoftheBall
             // ElapsedGameTime.Milliseconds is only the millisecond part (0-999) of the frame time,
             // not the whole duration. The enemy timers below are divided by 1000 so they run in
             // seconds, matching the level interval values.
-            elapsedMenuTime += (float)gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
+            elapsedMenuTime += gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
 
             if (IsActive)
             {
-                elapsedEnemy01Time += (float)gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
-                elapsedEnemy00Time += (float)gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
-                elapsedEnemy02Time += (float)gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
-                elapsedEnemy03Time += (float)gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
-                elapsedEnemy04Time += (float)gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
+                elapsedEnemy01Time += gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
+                elapsedEnemy00Time += gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
+                elapsedEnemy02Time += gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
+                elapsedEnemy03Time += gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
+                elapsedEnemy04Time += gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
                 // These four timers stay in milliseconds, unlike the enemy timers above. The
                 // thresholds they are compared with (15, 100) are therefore milliseconds.
-                elapsedBuzzerTime += (float)gameTime.ElapsedGameTime.Milliseconds;
-                elapsedHealthStatusTime += (float)gameTime.ElapsedGameTime.Milliseconds;
-                elapsedScoreStatusTime += (float)gameTime.ElapsedGameTime.Milliseconds;
-                elapsedPenaltyStatusTime += (float)gameTime.ElapsedGameTime.Milliseconds;
+                elapsedBuzzerTime += gameTime.ElapsedGameTime.Milliseconds;
+                elapsedHealthStatusTime += gameTime.ElapsedGameTime.Milliseconds;
+                elapsedScoreStatusTime += gameTime.ElapsedGameTime.Milliseconds;
+                elapsedPenaltyStatusTime += gameTime.ElapsedGameTime.Milliseconds;
 
                 // The same song-advance logic as ChangeBgMusic. IsRepeating is false, so a song
                 // that ends stops the player and this moves to the next one. songChanged stops
@@ -1026,7 +1026,7 @@ namespace RevengeoftheBall
                     {
                         // Two levels share each background: level index 1 and 2 use index 1, 3 and
                         // 4 use index 2, and 33 uses 17. Level 0 stays on background_00.
-                        backgroundIndex = (int)Math.Ceiling((double)(current_game.get_current_level() / 2.0));
+                        backgroundIndex = (int)Math.Ceiling(current_game.get_current_level() / 2.0);
                     }
                     else
                     {
@@ -1076,7 +1076,7 @@ namespace RevengeoftheBall
                     // 30-39 ENEMY_03, 40-49 ENEMY_04. At most 10 of one type can be alive at once.
                     foreach (Enemy_Object enemy in enemies)
                     {
-                        if (!enemy.alive && (int)enemy.enemy_type == (int)ENEMYTYPE.ENEMY_00)
+                        if (!enemy.alive && enemy.enemy_type == ENEMYTYPE.ENEMY_00)
                         {
                             enemy.create();
                             enemy.alive = true;
@@ -1271,7 +1271,7 @@ namespace RevengeoftheBall
                         if (enemy.hit_points <= 0 && enemy.alive && enemy.move_state != MOVETYPE.MOVE_EXIT)
                         {
                             enemy.move_state = MOVETYPE.MOVE_EXIT;
-                            if ((int)enemy.enemy_type == (int)ENEMYTYPE.ENEMY_00)
+                            if (enemy.enemy_type == ENEMYTYPE.ENEMY_00)
                             {
                                 levels[current_game.get_current_level()].enemies_00_dead++;
                             }

@@ -171,7 +171,7 @@ namespace RevengeoftheBall
 
             // Milliseconds is the whole-millisecond part of the TimeSpan, so a 16.67 ms frame adds
             // 16.
-            elapsedmenutime += (float)gameTime.ElapsedGameTime.Milliseconds;
+            elapsedmenutime += gameTime.ElapsedGameTime.Milliseconds;
 
             for (int i = 0; i < menuEntries.Count; i++)
             {
