@@ -81,7 +81,7 @@ namespace RevengeoftheBall
         private Level[] levels;
         private int new_level;
         private Vector2 scoreDrawPoint = new Vector2(170, 90);
-        private Vector2 healthDrawPoint;
+        private Vector2 levelDrawPoint;
         private Vector2 multiplierDrawPoint;
         private StatusTextObject healthStatus;
         private StatusTextObject scoreStatus;
@@ -712,7 +712,7 @@ namespace RevengeoftheBall
             healthbar.destinationRect = new Rectangle(0, 0, healthbar.sprite.Width, healthbar.sprite.Height);
             healthbar.position = new Vector2(healthbar.viewRect.X + 200, healthbar.viewRect.Y + 50);
             healthStatus = new StatusTextObject(new Vector2(viewportRect.Width / 2, healthbar.position.Y));
-            healthDrawPoint = new Vector2(viewportRect.Width - 320, 90);
+            levelDrawPoint = new Vector2(viewportRect.Width - 320, 90);
             scoreStatus = new StatusTextObject(new Vector2(viewportRect.Width / 2, scoreDrawPoint.Y));
             // The penalty text starts 275 left of centre and slides right until it reaches the
             // centre.
@@ -1707,8 +1707,8 @@ namespace RevengeoftheBall
 
             // Each HUD text is drawn twice: a black copy 2 pixels up and left as a shadow, then
             // the coloured text over it.
-            spriteBatch.DrawString(font, "Level: " + current_game.get_display_level().ToString(), new Vector2(healthDrawPoint.X - 2, healthDrawPoint.Y - 2), Color.Black);
-            spriteBatch.DrawString(font, "Level: " + current_game.get_display_level().ToString(), healthDrawPoint, Color.Red);
+            spriteBatch.DrawString(font, "Level: " + current_game.get_display_level().ToString(), new Vector2(levelDrawPoint.X - 2, levelDrawPoint.Y - 2), Color.Black);
+            spriteBatch.DrawString(font, "Level: " + current_game.get_display_level().ToString(), levelDrawPoint, Color.Red);
 
             spriteBatch.DrawString(font, "x" + current_game.get_multiplier().ToString(), new Vector2(multiplierDrawPoint.X - 2, multiplierDrawPoint.Y - 2), Color.Black);
             spriteBatch.DrawString(font, "x" + current_game.get_multiplier().ToString(), multiplierDrawPoint, Color.White);

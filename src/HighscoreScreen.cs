@@ -38,7 +38,7 @@ namespace RevengeoftheBall
 
         protected List<string> getHighscores(bool showlocal)
         {
-            List<string> rList = new List<string>();
+            List<string> globalscore = new List<string>();
             List<string> localscore = new List<string>();
             List<string> returnscore = new List<string>();
             List<string> namescore = new List<string>();
@@ -57,7 +57,7 @@ namespace RevengeoftheBall
                     {
                         localscore.Add(scores[i].Gamer + " - " + scores[i].Score);
                     }
-                    rList.Add(scores[i].Gamer + " - " + scores[i].Score);
+                    globalscore.Add(scores[i].Gamer + " - " + scores[i].Score);
                 }
                 namescore.Add(scores[i].Gamer);
             }
@@ -66,7 +66,7 @@ namespace RevengeoftheBall
             if (showlocal)
                 returnscore = localscore;
             else
-                returnscore = rList;
+                returnscore = globalscore;
 
             if (scores != null)
                 num_scores = returnscore.Count;

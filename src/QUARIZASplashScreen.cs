@@ -165,8 +165,8 @@ namespace RevengeoftheBall
         }
 
         /// <summary>
-        /// Random.Next excludes the upper bound, so this returns min through max - 1. A new Random
-        /// is seeded from the clock on each call.
+        /// Random.Next excludes the upper bound, so this returns min through max - 1. Each call
+        /// makes a new Random, which .NET seeds at random.
         /// </summary>
         int RandomNumber(int min, int max)
         {
